@@ -148,8 +148,7 @@ public class Octopus : MonoBehaviour
             coinCount.text = coinS.ToString();
             coinsText.text = "" + coinS.ToString();
             Instantiate(ps, transform.position, Quaternion.identity); 
-            // Find may pick a different coin clone than the one touched.
-            Destroy(GameObject.Find("CC11(Clone)")); 
+            Destroy(collision.gameObject); 
         }
 
         
@@ -276,9 +275,6 @@ public class Octopus : MonoBehaviour
         {
             onSwipe = false;
             onSwipeDown = false;
-            // Clears the down flag on every step without a release, so a swipe-down lasts one
-            // physics step.
-            down = false; 
         }
 
         if (onSwipe)
@@ -298,7 +294,7 @@ public class Octopus : MonoBehaviour
            
             if (onSwipeDown && currenSwipe.y < 0 && currenSwipe.x > -0.5f && currenSwipe.x < 0.5f)
             {
-                down = true; 
+                rb.velocity = new Vector2(rb.velocity.x, -30f);
             }
         }
     }
