@@ -1,5 +1,6 @@
 // Stand-in for the game engine, which these machines don't have: only what the scripts in src/ call,
-// plus Engine.Frame, SceneManager.builders and Input's fields for the host that drives it.
+// plus Engine.Frame and Engine.scene, SceneManager.builders, Input's fields and FindObjectOfType(Type) for
+// the host that drives it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,7 +38,7 @@ namespace UnityEngine
         }
 
         public static Object FindObjectOfType(Type type) =>
-            Engine.scene.Where(g => g.activeSelf).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+            Engine.Active<Component>().FirstOrDefault(type.IsInstanceOfType);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
     }
@@ -196,7 +197,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) =>
-            Engine.Colliders().FirstOrDefault(c =>
+            Engine.Active<Collider2D>().FirstOrDefault(c =>
             {
                 var g = c.Gap(point, default);
                 float x = Math.Max(g.x, 0), y = Math.Max(g.y, 0);
@@ -308,7 +309,7 @@ namespace UnityEngine
             if (routine.MoveNext()) routines.Add((Time.time + ((WaitForSeconds)routine.Current).seconds, routine));
         }
 
-        internal static IEnumerable<Collider2D> Colliders() => scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<Collider2D>());
+        internal static IEnumerable<T> Active<T>() => scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>());
 
         // Start goes once to each behaviour that has not started; any other message only to those that have.
         static void Each(string method)
@@ -326,8 +327,8 @@ namespace UnityEngine
         static void Physics()
         {
             var dt = Time.deltaTime;
-            var colliders = Colliders().ToList();
-            foreach (var body in scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
+            var colliders = Active<Collider2D>().ToList();
+            foreach (var body in Active<Rigidbody2D>().ToList())
             {
                 body.velocity.y -= 9.81f * body.gravityScale * dt;
                 body.transform.position += body.velocity * dt;
