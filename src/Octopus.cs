@@ -49,33 +49,27 @@ public class Octopus : MonoBehaviour
 
     void Update()
     {
-      // Returns early but nothing follows, so this gate has no effect; physics input still runs in
-      // FixedUpdate.
       if(isDead == true)
       {
           return; 
       }   
-      
+      Swipe();
+      if (Input.GetKeyDown(KeyCode.UpArrow) && isTouchGround == true)
+      {             
+          rb.velocity = new Vector2(rb.velocity.x, 8f);
+      }
+      else if (isTouchGround == false)
+      {
+          isTouchGround = false; 
+      }
     }
     void FixedUpdate()
     {
-        // Swipe reads GetMouseButtonDown/Up inside FixedUpdate, so a press that starts and ends
-        // between physics steps can be missed.
-        Swipe();
         // Constant forward speed; the right, left and speed flags below overwrite it in that
         // order, so speed wins when several are set.
         rb.velocity = new Vector2(5.5f, rb.velocity.y);
         
         isTouchGround = Physics2D.OverlapCircle(groundCheckPoint.position, groundCheckRadius, groundLayer); 
-        // GetKeyDown is frame-based, so in FixedUpdate some key presses are dropped.
-        if (Input.GetKeyDown(KeyCode.UpArrow) && isTouchGround == true)
-        {             
-            rb.velocity = new Vector2(rb.velocity.x, 8f);
-        }
-        else if (isTouchGround == false)
-        {
-            isTouchGround = false; 
-        }
         if (Input.GetKey(KeyCode.DownArrow))
         {
             // A held down arrow forces a fast fall; the down flag below overrides it with -30.
@@ -241,7 +235,8 @@ public class Octopus : MonoBehaviour
         switch (res)
         {
             case ShowResult.Finished:
-                // Undoes the timeScale and audio pause set by Death.
+                // Undoes the dead flag, timeScale and audio pause set by Death.
+                isDead = false;
                 Time.timeScale = 1;
                 AudioListener.pause = false;
                 break;
@@ -260,8 +255,6 @@ public class Octopus : MonoBehaviour
         {
             firstPressPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         }
-        // A release with no matching press in this step gives a swipe measured from the previous
-        // press position.
         if (Input.GetMouseButtonUp(0))
         {
             secondPressPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);

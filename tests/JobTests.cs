@@ -131,6 +131,8 @@ public class JobTests
     {
         Do("Menu.MenuOff", "wait 1000", "ad finished", "Octopus.Resume");
         Assert.True(!Shown("Over") && Time.timeScale == 1 && !AudioListener.pause);
+        Do("wait 1", "key up");
+        Assert.Equal(8, Rise, 0);
         Do("wait 1000");
         Assert.True(Shown("Over"));
     }
