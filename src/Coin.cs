@@ -13,7 +13,7 @@ public class Coin : MonoBehaviour
     
     void Start()
     {
-        StartCoroutine(SpawnC()); 
+        StartCoroutine(SpawnCoin()); 
     }
 
     void Update()
@@ -23,16 +23,16 @@ public class Coin : MonoBehaviour
         Destroy(GameObject.Find("CC11(Clone)"), 6f); 
     }
 
-    IEnumerator SpawnC()
+    IEnumerator SpawnCoin()
     {
         // Integer overload, so y is 6, 7 or 8; the upper bound 9 is excluded.
         Vector2 pos = new Vector2(transform.position.x,Random.RandomRange(6,9));
         Instantiate(coin, pos, Quaternion.identity);
         yield return new WaitForSeconds(5f);
-        CoinC();
+        SpawnNextCoin();
     }
-    void CoinC()
+    void SpawnNextCoin()
     {
-        StartCoroutine(SpawnC());
+        StartCoroutine(SpawnCoin());
     }
 }

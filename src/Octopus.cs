@@ -36,7 +36,7 @@ public class Octopus : MonoBehaviour
     public Restart restart;
     Vector2 firstPressPos;
     Vector2 secondPressPos;
-    Vector2 currenSwipe;
+    Vector2 currentSwipe;
     private bool onSwipe;
     private bool onSwipeDown;
 
@@ -258,9 +258,9 @@ public class Octopus : MonoBehaviour
         if (Input.GetMouseButtonUp(0))
         {
             secondPressPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-            currenSwipe = new Vector2(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
+            currentSwipe = new Vector2(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
             // After normalising, |x| < 0.5 means within about 30 degrees of vertical.
-            currenSwipe.Normalize();
+            currentSwipe.Normalize();
             onSwipe = true;
             onSwipeDown = true;
         }
@@ -272,7 +272,7 @@ public class Octopus : MonoBehaviour
 
         if (onSwipe)
         {
-            if (currenSwipe.y > 0 && currenSwipe.x > -0.5f && currenSwipe.x < 0.5f)
+            if (currentSwipe.y > 0 && currentSwipe.x > -0.5f && currentSwipe.x < 0.5f)
             {
                 if (isTouchGround == true)
                 {
@@ -285,7 +285,7 @@ public class Octopus : MonoBehaviour
                 }
             }
            
-            if (onSwipeDown && currenSwipe.y < 0 && currenSwipe.x > -0.5f && currenSwipe.x < 0.5f)
+            if (onSwipeDown && currentSwipe.y < 0 && currentSwipe.x > -0.5f && currentSwipe.x < 0.5f)
             {
                 rb.velocity = new Vector2(rb.velocity.x, -30f);
             }

@@ -6,8 +6,8 @@ public class WaterExp : MonoBehaviour
     void Start()
     {
         // Logs the collider size only, for tuning.
-        Vector2 bounds = GetComponent<Collider2D>().bounds.size;
-        Debug.Log(bounds);
+        Vector2 size = GetComponent<Collider2D>().bounds.size;
+        Debug.Log(size);
     }
     void Update()
     {

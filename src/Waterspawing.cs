@@ -30,9 +30,9 @@ public class Waterspawing : MonoBehaviour
 
     void SpawnWater()
     {
-        GameObject a = Instantiate(water);
-        a.transform.SetParent(transform); 
-        a.transform.position = Vector2.right * spawnx;
+        GameObject tile = Instantiate(water);
+        tile.transform.SetParent(transform); 
+        tile.transform.position = Vector2.right * spawnx;
         // Moves the next spawn point forward so tiles neither overlap nor leave gaps.
         spawnx += waterLenth;
     }
