@@ -140,7 +140,7 @@ public class Octopus : MonoBehaviour
         {
             coinS += 1;
             coinCount.text = coinS.ToString();
-            coinsText.text = "" + coinS.ToString();
+            coinsText.text = coinS.ToString();
             Instantiate(ps, transform.position, Quaternion.identity); 
             Destroy(collision.gameObject); 
         }
